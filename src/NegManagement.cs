@@ -76,7 +76,7 @@ namespace NegManagement
 			{
 				FileMode fm = FileMode.Open;
 				if (bCreate)
-					fm = FileMode.OpenOrCreate;
+					fm = FileMode.Create;
 				else
 					fm = FileMode.Open;
 				// If opening throws, the catch below leaves the reader and writer null, so

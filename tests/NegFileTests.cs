@@ -37,7 +37,7 @@ namespace NegManagement.Tests
 		public void WritesTheChosenRecordsExactly()
 		{
 			NegFile source = OpenTempFile( string.Concat( Records ), false, FileAccess.Read );
-			NegFile target = OpenTempFile( "", true, FileAccess.Write );
+			NegFile target = OpenTempFile( string.Concat( Records ) + Records[0], true, FileAccess.Write );
 			NegRecord neg;
 			while ((neg = source.ReadNextRecord()) != null)
 				if (neg.m_Neg != 0)

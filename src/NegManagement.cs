@@ -80,8 +80,8 @@ namespace NegManagement
 				else
 					fm = FileMode.Open;
 				// If opening throws, the catch below leaves the reader and writer null, so
-				// ReadNextRecord returns null.
-				negFile = new FileStream( FileName, fm );
+				// ReadNextRecord returns null, and OpenFile returns false.
+				negFile = new FileStream( FileName, fm, FA );
 
 				// Only Read or Write creates a wrapper; ReadWrite creates neither.
 				if (FA == FileAccess.Read)
@@ -92,6 +92,7 @@ namespace NegManagement
 			}
 			catch
 			{
+				return false;
 			}
 			return true;
 		}
@@ -102,9 +103,9 @@ namespace NegManagement
 				return null;
 
 			char[] rec = new char[20];
-			// Treats the next 20 characters as one record; zero characters read means end of file.
-			int sz = fReader.Read( rec, 0, 20 );
-			if (sz == 0)
+			// Treats the next 20 characters as one record; fewer than 20 left means end of file.
+			int sz = fReader.ReadBlock( rec, 0, 20 );
+			if (sz < 20)
 				return null;
 			NegRecord neg = new NegRecord( rec );
 
@@ -112,7 +113,8 @@ namespace NegManagement
 		}
 		public bool WriteRecord( NegRecord neg )
 		{
-			fWriter.Write(neg.FileBuffer);
+			// A record not read from a file has no raw characters, so its fields are written.
+			fWriter.Write( neg.FileBuffer ?? neg.ToString().ToCharArray() );
 			return true;
 		}
 		public bool CloseFile()
@@ -130,7 +132,7 @@ namespace NegManagement
 			}
 			catch (Exception )
 			{
-
+				return false;
 			}
 			return true;
 		}

@@ -21,7 +21,7 @@ namespace NegManagement.Tests
 		[Fact]
 		public void ReadsEachRecordInOrderThenNull()
 		{
-			NegFile file = OpenTempFile( string.Concat( Records ), false, FileAccess.Read );
+			NegFile file = OpenTempFile( string.Concat( Records ) + "\n", false, FileAccess.Read );
 			foreach (string record in Records)
 			{
 				NegRecord neg = file.ReadNextRecord();
@@ -42,9 +42,10 @@ namespace NegManagement.Tests
 			while ((neg = source.ReadNextRecord()) != null)
 				if (neg.m_Neg != 0)
 					target.WriteRecord( neg );
+			target.WriteRecord( new NegRecord( Encoding.ASCII.GetBytes( Records[1] ) ) );
 			source.CloseFile();
 			Assert.True( target.CloseFile() );
-			Assert.Equal( Records[0] + Records[2], File.ReadAllText( target.FileName ) );
+			Assert.Equal( Records[0] + Records[2] + Records[1], File.ReadAllText( target.FileName ) );
 			File.Delete( source.FileName );
 			File.Delete( target.FileName );
 		}
@@ -62,9 +63,9 @@ namespace NegManagement.Tests
 		public void MissingFileReadsNoRecord()
 		{
 			NegFile file = new NegFile( Path.Combine( Path.GetTempPath(), Guid.NewGuid().ToString() ) );
-			Assert.True( file.OpenFile( false, FileAccess.Read ) );
+			Assert.False( file.OpenFile( false, FileAccess.Read ) );
 			Assert.Null( file.ReadNextRecord() );
-			Assert.True( file.CloseFile() );
+			Assert.False( file.CloseFile() );
 		}
 	}
 }

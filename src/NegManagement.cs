@@ -25,7 +25,7 @@ namespace NegManagement
 
 			m_CardNumber = System.Text.Encoding.UTF8.GetString( buffer ).Substring(0,19);
 			// Turns the final ASCII digit into its value, e.g. '1' (0x31) minus 0x30 gives 1.
-			m_Neg = (int)buffer[buffer.Length-1] - 0x30;
+			m_Neg = buffer[buffer.Length-1] - 0x30;
 			m_bWriteToFile = false;
 		}
 		public NegRecord( char[] buffer )
@@ -33,7 +33,7 @@ namespace NegManagement
 			// Keeps the raw characters so WriteRecord can write the record back exactly as read.
 			FileBuffer = buffer;
 			m_CardNumber = new string( buffer, 0, 19);
-			m_Neg = (int)buffer[buffer.Length-1] - 0x30;
+			m_Neg = buffer[buffer.Length-1] - 0x30;
 			m_bWriteToFile = false;
 		}
 		public string CardNumber

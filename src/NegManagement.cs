@@ -107,9 +107,7 @@ namespace NegManagement
 			int sz = fReader.ReadBlock( rec, 0, 20 );
 			if (sz < 20)
 				return null;
-			NegRecord neg = new NegRecord( rec );
-
-			return neg;
+			return new NegRecord( rec );
 		}
 		public bool WriteRecord( NegRecord neg )
 		{
